@@ -133,7 +133,7 @@ public class CharecterMovement : MonoBehaviour
 			{
 				currentPosition=hit.collider.transform;
 				// Square names must parse as integers, or int.Parse throws.
-				uiController.updateUIElements(int.Parse(hit.collider.name),(int)PlayerPanelViews.Normal);
+				uiController.updateUIElements(int.Parse(hit.collider.name),(int)UIController.UIElements.currentPosText);
 				// Saving is blocked while the token moves. It is allowed again only when the token
 				// rests on a plain square or after a snake has repositioned it.
 				sessionSaveAvailable=false;
@@ -165,12 +165,12 @@ public class CharecterMovement : MonoBehaviour
 						// The first token to finish gets 1, the second gets 2, and so on.
 						completionOrder=numberOfCompletedPlayers;
 						
-						if(GameManager.playMode == GameModes.SinglePlayer)
+						if(GameManager.playMode == PlayMode.One)
 						{
 							if(this.isAuto==false)
 							{
 								GameManager.GemCount++;
-								uiController.updateUIElements(GameManager.GemCount,(int)PlayerPanelViews.SetElements);
+								uiController.updateUIElements(GameManager.GemCount,(int)UIController.UIElements.gemText);
 							}
 						}
 						
@@ -243,7 +243,7 @@ public class CharecterMovement : MonoBehaviour
 						
 						// Starting at index 1 removes Gem. Bots and multiplayer games get
 						// OneMoreThrow 1/6, Trap 2/6 and None 3/6.
-						if(isAuto || GameManager.playMode!=GameModes.SinglePlayer)
+						if(isAuto || GameManager.playMode!=PlayMode.One)
 						{option=lotteryOptions[Random.Range(1, lotteryOptions.Length)];}
 						
 						print("Lottery "+option.ToString());
@@ -298,7 +298,7 @@ public class CharecterMovement : MonoBehaviour
 		{
 			case Lottery.Gem:
 				GameManager.GemCount++;
-				uiController.updateUIElements(GameManager.GemCount,(int)PlayerPanelViews.SetElements);
+				uiController.updateUIElements(GameManager.GemCount,(int)UIController.UIElements.gemText);
 				gameController.EndCurrentTurn();
 				break;	
 			case Lottery.OneMoreThrow:

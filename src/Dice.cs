@@ -85,7 +85,7 @@ public class Dice : MonoBehaviour
 		diceActive=false;
 		}
 		
-		uicontroller.hideUIElemets((int)UIElements.Dice);
+		uicontroller.hideUIElemets((int)UIController.UIElements.instructionPanel);
 	}
 	void OnCollisionStay(Collision collision)
 	{

@@ -246,13 +246,13 @@ public class GameController : MonoBehaviour
         {
             // In single-player mode the second piece is always computer-driven.
             characterMovement[1].isAuto = true;
-            uiController.showUIElemets((int)UIController.UIElements.gemCoin);
+            uiController.showUIElemets((int)UIController.UIElements.currentPosCell);
 			uiController.showUIElemets ((int)UIController.UIElements.gemText);
 			uiController.updateUIElements (GameManager.GemCount, (int)UIController.UIElements.gemText);
         }
 
 
-        uiController.showUIElemets((int)UIController.UIElements.gemCoin);
+        uiController.showUIElemets((int)UIController.UIElements.currentPosCell);
         CameraController.Follow(characterMovement[currentTurn].camFollower);
 
     }
@@ -371,7 +371,7 @@ public class GameController : MonoBehaviour
 
 		characterMovement[currentTurn].indicator.gameObject.SetActive(true);
 		characterMovement[currentTurn].indicatorIdle.gameObject.SetActive(false);
-        uiController.showUIElemets((int)UIController.UIElements.playerTurn);
+        uiController.showUIElemets((int)UIController.UIElements.indicator);
 
 		// Check If the player is completed last round
 		if (characterMovement[currentTurn].isCompleted)
@@ -427,7 +427,7 @@ public class GameController : MonoBehaviour
 
     public void showTrapPanel(){        
         isGameHalt = true;
-        uiController.showAlertPanel((int)UIController.UIElements.restoreTrapPanel, offerTimeOutInSec );        
+        uiController.showAlertPanel((int)UIController.UIElements.trapUnlockPanel, offerTimeOutInSec );        
         // The panel closes itself after the timeout and passes the turn, unless a rescue cancels
         // this invoke first.
         Invoke("hideTrapPanel", offerTimeOutInSec);
@@ -438,7 +438,7 @@ public class GameController : MonoBehaviour
         // Cancelled in case a button closes the panel before the timer does.
         CancelInvoke("hideTrapPanel");
         isGameHalt = false;
-        uiController.hideUIElemets((int)UIController.UIElements.restoreTrapPanel);
+        uiController.hideUIElemets((int)UIController.UIElements.trapUnlockPanel);
         EndCurrentTurn();
     }
 
@@ -454,7 +454,7 @@ public class GameController : MonoBehaviour
 
     public void showVenomPanel( CharecterMovement character  ){
         offerAchieved  = false;
-        uiController.showAlertPanel((int)UIController.UIElements.restoreVenomPanel, offerTimeOutInSec  );
+        uiController.showAlertPanel((int)UIController.UIElements.antiVenomPanel, offerTimeOutInSec  );
         StartCoroutine(closeVenomPanel(character));        
     }
 
@@ -465,7 +465,7 @@ public class GameController : MonoBehaviour
 
         if (!offerAchieved)
         {
-            uiController.hideUIElemets((int)UIController.UIElements.restoreVenomPanel);            
+            uiController.hideUIElemets((int)UIController.UIElements.antiVenomPanel);            
             character.ResumeSnakeAction();
         }
         else
@@ -505,7 +505,7 @@ public class GameController : MonoBehaviour
 				} else {
 					print ("uiController");
 				}
-                uiController.hideUIElemets((int)UIController.UIElements.restoreVenomPanel);
+                uiController.hideUIElemets((int)UIController.UIElements.antiVenomPanel);
 
                 NextTurn();
                 toggleIndicator();
@@ -518,7 +518,7 @@ public class GameController : MonoBehaviour
                 characterMovement[currentTurn].trapCount = -1;
                 CancelInvoke("hideTrapPanel");
                 isGameHalt = false;
-                uiController.hideUIElemets((int)UIController.UIElements.restoreTrapPanel);
+                uiController.hideUIElemets((int)UIController.UIElements.trapUnlockPanel);
                 toggleIndicator();
 
                 break;       
@@ -548,7 +548,7 @@ public class GameController : MonoBehaviour
 				characterMovement [currentTurn].trapCount = -1;
 				CancelInvoke ("hideTrapPanel");
                 isGameHalt = false;
-				uiController.hideUIElemets ((int)UIController.UIElements.restoreTrapPanel);
+				uiController.hideUIElemets ((int)UIController.UIElements.trapUnlockPanel);
 				toggleIndicator ();
 
 				UnityAnalytics.GemSpendEvent (PowerUps.Trap);
@@ -565,7 +565,7 @@ public class GameController : MonoBehaviour
 				offerAchieved = true;
 
 				EndCurrentTurn ();
-				uiController.hideUIElemets ((int)UIController.UIElements.restoreVenomPanel);
+				uiController.hideUIElemets ((int)UIController.UIElements.antiVenomPanel);
 
 				UnityAnalytics.GemSpendEvent (PowerUps.AntiVenom);
 

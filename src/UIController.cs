@@ -1,4 +1,3 @@
-using AssemblyCSharp;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -834,6 +833,8 @@ public class UIController : MonoBehaviour
     #endregion
 
     #region Load Scene
+
+    public enum Scenes { mapSelectScene }
 
     public void ResumeGame()
     {
