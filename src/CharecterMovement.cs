@@ -86,6 +86,12 @@ public class CharecterMovement : MonoBehaviour
 	
 	public static int numberOfCompletedPlayers=0;
 	
+	// Set before Start, since a resumed game makes its pieces playable as soon as they are made.
+	void Awake()
+	{
+		characterAnimations=GetComponent<CharacterAnimations>();
+	}
+	
 	void Start()
 	{
 		// The static counter is reset when each token starts, so finishing order restarts at zero
@@ -96,8 +102,6 @@ public class CharecterMovement : MonoBehaviour
 		
 		uiController=GameObject.FindGameObjectWithTag("UIController").GetComponent<UIController>();
 		
-		characterAnimations=GetComponent<CharacterAnimations>();
-
 		trap=this.transform.Find("Trap").gameObject;
 		
 		trap.SetActive(false);

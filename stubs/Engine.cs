@@ -29,12 +29,12 @@ namespace UnityEngine
             }
         }
 
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static readonly List<Call> invokes = new List<Call>();
-        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Action> later = new List<Action>();
-        static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+        internal static List<GameObject> objects = new List<GameObject>();
+        internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static List<Call> invokes = new List<Call>();
+        internal static List<Coroutine> coroutines = new List<Coroutine>();
+        static List<Action> later = new List<Action>();
+        static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         internal static double now;
         internal static int frame;
         internal static int activeScene;

@@ -69,8 +69,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        internal static readonly List<BoxCollider> colliders = new List<BoxCollider>();
-        internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        internal static List<BoxCollider> colliders = new List<BoxCollider>();
+        internal static List<Rigidbody> bodies = new List<Rigidbody>();
         public const float gravity = 9.81f;
 
         static float At(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }

@@ -20,7 +20,7 @@ public class iTween
         public Action<float> apply;
     }
 
-    static readonly List<Tween> tweens = new List<Tween>();
+    static List<Tween> tweens = new List<Tween>();
 
     public static Hashtable Hash(params object[] args)
     {

@@ -1,0 +1,91 @@
+// Drives the example program in this process, as a player would: commands in, printed lines out.
+// Each launch starts from fresh static state, as a new start of the program does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Game : IDisposable
+{
+    public readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+    public static string Board(string players = "2 Players", string level = "Garden")
+    {
+        return "press Players\nwait 1.2\npress " + players + "\nwait 1.2\npress Play\nwait 1.2\npress " + level + "\nwait 0.5\n";
+    }
+
+    static Dictionary<FieldInfo, object> firstValues;
+
+    static object Copy(object value)
+    {
+        if (value is Array) return ((Array)value).Clone();
+        if (value is IList || value is IDictionary) return Activator.CreateInstance(value.GetType(), value);
+        return value;
+    }
+
+    // Static fields back to their first values, in the game, the stand-in and the example.
+    public static void Fresh()
+    {
+        if (firstValues == null)
+        {
+            firstValues = new Dictionary<FieldInfo, object>();
+            foreach (Assembly assembly in new[] { typeof(Engine).Assembly, typeof(GameManager).Assembly, typeof(Program).Assembly })
+            {
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (type.IsGenericTypeDefinition) continue;
+                    RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!f.IsLiteral && !f.IsInitOnly) firstValues[f] = Copy(f.GetValue(null));
+                    }
+                }
+            }
+        }
+        foreach (var first in firstValues) first.Key.SetValue(null, Copy(first.Value));
+    }
+
+    static string Capture(Action run)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", output.ToString());
+        return output.ToString();
+    }
+
+    /// <summary>A start of the program with this game's prefs file; statics are left as they are.</summary>
+    public string Launch(string options = "")
+    {
+        string[] args = ("--prefs " + prefs + " " + options).Trim().Split(' ');
+        return Capture(() => Program.Start(args));
+    }
+
+    public string Do(string commands) { return Capture(() => Program.Run(new StringReader(commands))); }
+
+    /// <summary>A new start of the program, then the commands.</summary>
+    public string Start(string commands, string options = "")
+    {
+        Fresh();
+        return Launch(options) + Do(commands);
+    }
+
+    // The text of the last look in the output.
+    public static string LastLook(string output) { return output.Substring(output.LastIndexOf("scene ")); }
+
+    public void Dispose() { File.Delete(prefs); }
+}
