@@ -107,6 +107,9 @@ public static class Scenes
             Label("Name", character.transform, "", 0f, -0.3f);
         }
 
+        // The ground under the characters, where a chosen die's preview lands.
+        Make("Floor", null, 0f, -0.1f, 3f).AddComponent<BoxCollider>().size = new Vector3(20f, 0.2f, 10f);
+
         GameObject dices = Make("Dices", null, -10f, 0.1f);
         for (int i = 0; i < 3; i++)
         {

@@ -29,6 +29,19 @@ public class Game : IDisposable
         return value;
     }
 
+    // Debug buttons pressed in turn, each followed by time to walk that far and extra seconds.
+    public static string Moves(float extra, params int[] values)
+    {
+        string commands = "";
+        foreach (int value in values) commands += "press Debug " + value + "\nwait " + (2 + value + extra) + "\n";
+        return commands;
+    }
+
+    public static T Piece<T>(int index) where T : Component
+    {
+        return GameController.instance.playerHolder.GetChild(index).GetComponent<T>();
+    }
+
     // Static fields back to their first values, in the game, the stand-in and the example.
     public static void Fresh()
     {
@@ -73,6 +86,15 @@ public class Game : IDisposable
     {
         string[] args = ("--prefs " + prefs + " " + options).Trim().Split(' ');
         return Capture(() => Program.Start(args));
+    }
+
+    /// <summary>Lets the game run until the condition holds.</summary>
+    public string Until(Func<bool> condition, float seconds = 30f)
+    {
+        string output = "";
+        for (int i = 0; i < seconds * 10 && !condition(); i++) output += Do("wait 0.1\n");
+        Assert.True(condition());
+        return output;
     }
 
     public string Do(string commands) { return Capture(() => Program.Run(new StringReader(commands))); }
