@@ -310,7 +310,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public const float fixedDeltaTime = 0.02f;
         public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
-        public static float time { get { return (float)Engine.now; } }
     }
 
     public enum KeyCode { None, Escape }

@@ -19,14 +19,12 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider.transform; } }
     }
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
+        public Vector3 normal;
     }
 
     public class Collision
@@ -103,7 +101,7 @@ namespace UnityEngine
                 if (near > 0 && near <= far && near <= best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = box, distance = near, point = origin + d * near };
+                    hitInfo = new RaycastHit { collider = box };
                 }
             }
             return hitInfo.collider != null;
@@ -203,7 +201,7 @@ namespace UnityEngine
                 grounded = false;
                 return;
             }
-            var collision = new Collision { gameObject = ground.gameObject, contacts = new[] { new ContactPoint { point = p - new Vector3(0, half, 0), normal = Vector3.up } } };
+            var collision = new Collision { gameObject = ground.gameObject, contacts = new[] { new ContactPoint { normal = Vector3.up } } };
             if (!grounded)
             {
                 grounded = true;

@@ -30,10 +30,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-    }
+    public class SpriteRenderer : Renderer { }
 
     public class TextMesh : Component
     {

@@ -12,7 +12,9 @@ public class BoardTests
     {
         using (var game = new Game())
         {
-            string look = Game.LastLook(game.Start("press Dice\nwait 1.5\nclick Dice_1\nwait 1\n" + Game.Board("1 Player") + "look\n"));
+            string output = game.Start("press Dice\nwait 1.5\nclick Dice_1\nwait 1\n" + Game.Board("1 Player") + "look\n");
+            string look = Game.LastLook(output);
+            Assert.Contains("analytics: GameStart playmode=One", output);
             Transform holder = GameObject.Find("PositionHolder").transform;
             Assert.Equal(30, holder.childCount);
             Assert.Equal("29", holder.GetChild(29).name);

@@ -64,7 +64,7 @@ public class Game : IDisposable
         foreach (var first in firstValues) first.Key.SetValue(null, Copy(first.Value));
     }
 
-    static string Capture(Action run)
+    public static string Capture(Action run)
     {
         TextWriter console = Console.Out;
         var output = new StringWriter();
@@ -94,6 +94,17 @@ public class Game : IDisposable
         string output = "";
         for (int i = 0; i < seconds * 10 && !condition(); i++) output += Do("wait 0.1\n");
         Assert.True(condition());
+        return output;
+    }
+
+    // Against the computer: each move of player 1, then the computer's turn until player 1 may throw again.
+    public string MovesAgainstTheComputer(params int[] values)
+    {
+        string output = "";
+        foreach (int value in values)
+        {
+            output += Do(Moves(0, value)) + Until(() => GameController.isGameOver || GameController.currentTurn == 0 && Dice.diceActive && !GameController.isGameHalt);
+        }
         return output;
     }
 
