@@ -35,10 +35,7 @@ public class AdsTests
     {
         using (var game = new Game())
         {
-            Game.Fresh();
-            AdNetworks.unityAdsFill = false;
-            game.Launch();
-            game.Do(Game.Board() + Game.Moves(0, 1, 2, 3, 2) + "press Debug 3\nwait 2.5\n");
+            game.Start(Game.Board() + Game.Moves(0, 1, 2, 3, 2) + "press Debug 3\nwait 2.5\n", before: () => AdNetworks.unityAdsFill = false);
             string cured = game.Do("press View advert Button\nwait 4\nlook\n");
             Assert.Contains("ad: admob rewarded video", cured);
             Assert.Contains("analytics: RewardedVideo powerUps=AntiVenom adSources=GoogleAdMob", cured);
@@ -68,11 +65,11 @@ public class AdsTests
     {
         using (var game = new Game())
         {
-            Game.Fresh();
-            AdNetworks.unityAdsFill = false;
-            AdNetworks.adMobFill = false;
-            game.Launch();
-            string output = game.Do(Game.Board() + Game.Moves(0, 1, 2, 3, 2, 3, 2, 1, 2) + "look\n");
+            string output = game.Start(Game.Board() + Game.Moves(0, 1, 2, 3, 2, 3, 2, 1, 2) + "look\n", before: () =>
+            {
+                AdNetworks.unityAdsFill = false;
+                AdNetworks.adMobFill = false;
+            });
             Assert.DoesNotContain("Snake bite!", output);
             Assert.DoesNotContain("Trapped!", output);
             Assert.DoesNotContain("ad: admob banner", output);
@@ -112,10 +109,7 @@ public class AdsTests
             Assert.Contains("text: Game complete", Game.LastLook(won));
             Assert.Contains("ad: unity video", won);
 
-            Game.Fresh();
-            AdNetworks.unityAdsFill = false;
-            game.Launch();
-            game.Do(Game.Board("1 Player"));
+            game.Start(Game.Board("1 Player"), before: () => AdNetworks.unityAdsFill = false);
             string admob = game.MovesAgainstTheComputer(1, 3, 2, 6, 6, 1) + game.Do("wait 9\n");
             Assert.Contains("ad: admob interstitial", admob);
             Assert.DoesNotContain("ad: unity", admob);

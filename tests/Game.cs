@@ -43,7 +43,7 @@ public class Game : IDisposable
     }
 
     // Static fields back to their first values, in the game, the stand-in and the example.
-    public static void Fresh()
+    static void Fresh()
     {
         if (firstValues == null)
         {
@@ -82,7 +82,7 @@ public class Game : IDisposable
     }
 
     /// <summary>A start of the program with this game's prefs file; statics are left as they are.</summary>
-    public string Launch(string options = "")
+    string Launch(string options = "")
     {
         string[] args = ("--prefs " + prefs + " " + options).Trim().Split(' ');
         return Capture(() => Program.Start(args));
@@ -110,10 +110,11 @@ public class Game : IDisposable
 
     public string Do(string commands) { return Capture(() => Program.Run(new StringReader(commands))); }
 
-    /// <summary>A new start of the program, then the commands.</summary>
-    public string Start(string commands, string options = "")
+    /// <summary>A new start of the program, then the commands; before runs ahead of the start.</summary>
+    public string Start(string commands, string options = "", Action before = null)
     {
         Fresh();
+        if (before != null) before();
         return Launch(options) + Do(commands);
     }
 
