@@ -43,7 +43,7 @@ namespace UnityEngine
         static GameObject tapped;
 
         /// <summary>True once Application.Quit was called.</summary>
-        public static bool quit { get; private set; }
+        public static bool quit { get; internal set; }
 
         public static IEnumerable<GameObject> Objects { get { return objects.FindAll(o => !o.destroyed); } }
 
@@ -80,9 +80,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the action at the next frame (outside services answer so, never at once).</summary>
-        public static void Later(Action action) { later.Add(action); }
-
-        internal static void Quit() { quit = true; }
+        internal static void Later(Action action) { later.Add(action); }
 
         // Awake and OnEnable for every script that is active and not yet awake, in creation order.
         internal static void Wake()
@@ -328,7 +326,7 @@ namespace UnityEngine
     {
         public static string version { get; internal set; } = "1.0";
         public static int targetFrameRate;
-        public static void Quit() { Engine.Quit(); }
+        public static void Quit() { Engine.quit = true; }
     }
 
     public static class SleepTimeout
