@@ -93,12 +93,10 @@ public static class Program
         return false;
     }
 
+    static bool Inside(Vector3 p) { return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height; }
+
     // UI positions are points on the screen.
-    static bool OnScreen(GameObject go)
-    {
-        Vector3 p = go.transform.position;
-        return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
-    }
+    static bool OnScreen(GameObject go) { return Inside(go.transform.position); }
 
     static bool Shown(Behaviour b) { return b.enabled && b.gameObject.activeInHierarchy && OnScreen(b.gameObject); }
 
@@ -182,8 +180,7 @@ public static class Program
 
     static bool InView(GameObject go)
     {
-        Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
-        return go.activeInHierarchy && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+        return go.activeInHierarchy && Inside(Camera.main.WorldToScreenPoint(go.transform.position));
     }
 
     static void LookMenu()

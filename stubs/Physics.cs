@@ -79,7 +79,6 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             Vector3 d = direction.normalized;
             float best = maxDistance;
-            colliders.RemoveAll(c => c.destroyed);
             foreach (BoxCollider box in colliders)
             {
                 if (!box.Solid) continue;
@@ -133,6 +132,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            colliders.RemoveAll(c => c.destroyed);
             bodies.RemoveAll(b => b.destroyed);
             foreach (Rigidbody body in bodies.ToArray())
             {
