@@ -8,6 +8,7 @@ public class SessionManager : MonoBehaviour
 	
 	public static  List<PlayerProfile> playerProfiles=new List<PlayerProfile>();
 	public static int playMode=0;
+	public static int selectedLevel=0;
 	
 	public string testXML;
 	static string sessionString=string.Empty;
@@ -35,6 +36,7 @@ public class SessionManager : MonoBehaviour
 		sessionString=string.Empty;
 		
 		playMode=(int)GameManager.playMode;
+		selectedLevel=GameManager.selectedLevel;
 		
 		for(int i=0; i<GameController.instance.numOfPlayer();i++)
 		{
@@ -54,6 +56,7 @@ public class SessionManager : MonoBehaviour
 		
 		//save in player prefs
 		PlayerPrefs.SetInt("playMode",playMode);
+		PlayerPrefs.SetInt("selectedLevel",selectedLevel);
 		PlayerPrefs.SetString("sessionString",sessionString);
 		
 		//read from player prefs
@@ -68,6 +71,7 @@ public class SessionManager : MonoBehaviour
 		sessionString=PlayerPrefs.GetString("sessionString");
 		// Returns 5 when no play mode was stored.
 		playMode=PlayerPrefs.GetInt("playMode",5);
+		selectedLevel=PlayerPrefs.GetInt("selectedLevel",0);
 		
 		if(!string.IsNullOrEmpty(sessionString))
 		{
@@ -101,6 +105,7 @@ public class SessionManager : MonoBehaviour
 		sessionData=false;
 		PlayerPrefs.DeleteKey ("sessionString");
 		PlayerPrefs.DeleteKey ("playMode");
+		PlayerPrefs.DeleteKey ("selectedLevel");
 	}
 	
 	void ParseXML()

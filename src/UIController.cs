@@ -845,6 +845,7 @@ public class UIController : MonoBehaviour
         // The saved play mode is restored before the board scene loads, because init there reads
         // the player count from it.
         GameManager.playMode = (PlayMode)SessionManager.playMode;
+        GameManager.selectedLevel = SessionManager.selectedLevel;
         LoadDefaultPlayerNames();
         showUIElemets((int)UIElements.loadingPanel);
         SceneManager.LoadScene(1);//MainScene

@@ -295,6 +295,21 @@ public class BoardTests
     }
 
     [Fact]
+    public void SavedJungleGameResumesOnItsLevelAfterANewStart()
+    {
+        using (var game = new Game())
+        {
+            game.Start(Game.Board("2 Players", "Jungle") + Game.Moves(3, 1, 1, 2, 2, 4, 1, 5, 2) + "press Pause\npress Save\nwait 0.5\n");
+            string resumed = Game.LastLook(game.Start("press Resume\nwait 3\nlook\n"));
+            Assert.Equal(1, GameManager.selectedLevel);
+            Assert.Contains("piece Player 1: cell 44", resumed);
+            Assert.Contains("piece Player 2: cell 21", resumed);
+            Assert.Contains("turn: Player 1", resumed);
+            Assert.Contains("piece Player 1: cell 46", Game.LastLook(game.Do(Game.Moves(0, 2) + "look\n")));
+        }
+    }
+
+    [Fact]
     public void CameraButtonSwitchesToFollowTheCurrentPlayer()
     {
         using (var game = new Game())
