@@ -108,7 +108,7 @@ public class AdsController : MonoBehaviour
 	void HandleEventHandler1(object sender, System.EventArgs e)
 	{
 		interstitial.Destroy();
-		interstitial.LoadAd(request);
+		RequestInterstitial();
 	}
 	
 	private void RequestRewardBasedVideo()
@@ -183,12 +183,22 @@ public class AdsController : MonoBehaviour
 		// request.
 		rewardBasedVideo.LoadAd(request, adUnitId);
 	}
+
+	void OnDestroy()
+	{
+		// The reward video object outlives this component, so its handlers are taken off it here.
+		if (rewardBasedVideo != null)
+		{
+			rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+			rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+		}
+	}
 	////////////////////////////////////////////////////////////////////////////////////////////////////////////
 	#region STATICS
 	////////////////////////////////////////////////////////////////////////////////////////////////////////////
 	public static bool isRewardAdAvailable
 	{
-		get {return rewardBasedVideo.IsLoaded();}	
+		get {return rewardBasedVideo != null && rewardBasedVideo.IsLoaded();}	
 	}
 	
 	#endregion
@@ -298,12 +308,14 @@ public class AdsController : MonoBehaviour
 	
 	private void ShowBanner()
 	{
-		bannerView.Show();
+		if (bannerView != null)
+			bannerView.Show();
 	}
 	
 	private void HideBanner()
 	{
-		bannerView.Hide();
+		if (bannerView != null)
+			bannerView.Hide();
 	}
 	
 	private void Destroy()

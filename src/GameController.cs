@@ -378,15 +378,16 @@ public class GameController : MonoBehaviour
 		{
 			characterMovement[currentTurn].indicator.gameObject.SetActive(false);
 			EndCurrentTurn();
+			return;
 		}
 		else if (characterMovement[currentTurn].isAuto)
 		{
-			// An auto piece that is trapped spends its turn and loses one trap count here, and the
-			// block below takes another.
+			// An auto piece that is trapped spends its turn and loses one trap count here.
 			if (characterMovement[currentTurn].isTrapped)
 			{
 				characterMovement[currentTurn].trapCount--;
 				EndCurrentTurn();
+				return;
 			}
 			else
 			{

@@ -88,13 +88,14 @@ public class GameManager : MonoBehaviour
 
 			GemCount = PlayerPrefs.GetInt ("Gem");
 
-			// The stored and current app versions are compared as floats with the invariant
-			// culture. A version string that is not a single number makes Parse throw.
-			if (float.Parse (version, CultureInfo.InvariantCulture) < float.Parse (Application.version, CultureInfo.InvariantCulture)) {
+			// The stored and current app versions are compared part by part (1.10 is newer than
+			// 1.9); a lone number counts as <n>.0.
+			if (ParseVersion (version) < ParseVersion (Application.version)) {
 
 				// Upate to new game Version will have default Setting
 
 				isMute =  false;
+				SetVersionData (Application.version);
 
 			} else {
 
@@ -110,6 +111,10 @@ public class GameManager : MonoBehaviour
 
 	static public void SetVersionData(string _version){
 		PlayerPrefs.SetString ("Version", _version);
+	}
+
+	static System.Version ParseVersion(string _version){
+		return new System.Version (_version.Contains (".") ? _version : _version + ".0");
 	}
 
 	/// <summary>

@@ -203,11 +203,11 @@ public class UIController : MonoBehaviour
 			if (Physics.Raycast (ray, out hit, 30f)) {
 				if(hit.collider.tag == "RaycastTarget" ){
 					// Pickable object names must look like "Dice_<n>" or "Character_<n>". The part
-					// after the underscore is parsed as an int, so a name without an integer
-					// suffix throws.
+					// after the underscore, less a clone's "(Clone)", is parsed as an int, so a name
+					// without an integer suffix throws.
 					string[] objName = hit.collider.name.Split ('_');
 					if(objName[0] == "Dice"){
-                        GameManager.selectedDice = int.Parse(objName[1]);
+                        GameManager.selectedDice = int.Parse(objName[1].Replace("(Clone)", ""));
 						hideUIElemets ((int)UIElements.diceSelectionPanel);
 						// Only one preview die exists at a time; the previous copy is destroyed
 						// before a new one is made.
@@ -694,6 +694,7 @@ public class UIController : MonoBehaviour
         if (!string.IsNullOrEmpty(playerNamePanel.GetComponentInChildren<InputField>().text))
         {
             name = playerNamePanel.GetComponentInChildren<InputField>().text;
+            playerNamePanel.GetComponentInChildren<InputField>().text = "";
         }
         else
         {

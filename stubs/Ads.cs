@@ -89,12 +89,12 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        bool loaded;
+        bool loaded, destroyed;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId) { }
 
-        public void LoadAd(AdRequest request) { Engine.Later(() => loaded = AdNetworks.adMobFill); }
+        public void LoadAd(AdRequest request) { Engine.Later(() => loaded = !destroyed && AdNetworks.adMobFill); }
 
         public bool IsLoaded() { return loaded; }
 
@@ -106,7 +106,7 @@ namespace GoogleMobileAds.Api
             Engine.Later(() => { if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty); });
         }
 
-        public void Destroy() { loaded = false; }
+        public void Destroy() { loaded = false; destroyed = true; }
     }
 
     public class RewardBasedVideoAd

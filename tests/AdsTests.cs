@@ -42,6 +42,12 @@ public class AdsTests
             Assert.DoesNotContain("Snake Bite", cured);
             Assert.Contains("piece Player 1: cell 17", Game.LastLook(cured));
             Assert.Contains("turn: Player 2", Game.LastLook(cured));
+
+            // A new board's ads component alone answers the shared video: one reward, one reload.
+            game.Do("press Pause\npress Home\nwait 0.5\n" + Game.Board() + Game.Moves(0, 1, 2, 3, 2) + "press Debug 3\nwait 2.5\n");
+            string again = game.Do("press View advert Button\nwait 4\n");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(again, "analytics: RewardedVideo"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(again, "Ad loaded"));
         }
     }
 
@@ -94,6 +100,9 @@ public class AdsTests
             Game.Capture(AdsController.ReqIntAds);
             game.Do("wait 0.1\n");
             Assert.DoesNotContain("ad:", Game.Capture(AdsController.ShowIntAds));
+            Assert.Contains("ad: admob interstitial", Game.Capture(AdsController.ShowIntAds));
+            game.Do("wait 0.1\n");
+            Game.Capture(AdsController.ShowIntAds);
             Assert.Contains("ad: admob interstitial", Game.Capture(AdsController.ShowIntAds));
         }
     }

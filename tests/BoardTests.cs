@@ -221,10 +221,13 @@ public class BoardTests
             Assert.Contains("sound: Dice Roll", auto);
             Assert.Contains("turn: Player 1", Game.LastLook(game.Do("look\n")));
 
+            GameController.instance.trapPenalty = 2;
             Game.Piece<CharecterMovement>(1).trapCount = 1;
+            Game.Piece<CharecterMovement>(0).trapCount = 2;
             string trapped = game.Do(Game.Moves(0, 2) + "look\n");
             Assert.DoesNotContain("sound: Dice Roll", trapped);
             Assert.Contains("turn: Player 1", Game.LastLook(trapped));
+            Assert.Equal(1, Game.Piece<CharecterMovement>(0).trapCount);
         }
     }
 

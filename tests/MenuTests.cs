@@ -18,9 +18,12 @@ public class MenuTests
             Assert.Equal(7, GameManager.GemCount);
             Assert.Contains("image: Sound Off", later);
 
-            string update = game.Start("look\n", "--version 1.1");
+            string update = game.Start("look\npress Sound\n", "--version 1.9");
             Assert.Contains("image: Sound On", update);
             Assert.Equal(7, GameManager.GemCount);
+            Assert.Contains("image: Sound Off", game.Start("look\n", "--version 1.9"));
+            Assert.Contains("image: Sound On", game.Start("look\npress Sound\n", "--version 1.10"));
+            Assert.Contains("image: Sound On", game.Start("look\n", "--version 1.10.1"));
         }
     }
 

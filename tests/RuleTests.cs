@@ -32,6 +32,20 @@ public class RuleTests
     }
 
     [Fact]
+    public void TurnPassedOverAFinishedPieceTakesOneTrapCountFromTheNext()
+    {
+        using (var game = new Game())
+        {
+            game.Start(Game.Board());
+            GameController.instance.trapPenalty = 2;
+            Game.Piece<CharecterMovement>(1).isCompleted = true;
+            Game.Piece<CharecterMovement>(0).trapCount = 2;
+            game.Do(Game.Moves(0, 1));
+            Assert.Equal(1, Game.Piece<CharecterMovement>(0).trapCount);
+        }
+    }
+
+    [Fact]
     public void PlayerCountFollowsThePlayMode()
     {
         using (var game = new Game())
