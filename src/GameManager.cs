@@ -1,5 +1,3 @@
-using System.Globalization;
-
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
