@@ -70,7 +70,7 @@ public class AdsController : MonoBehaviour
 		
 		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
-		bannerView.OnAdLoaded += HandleEventHandler;
+		bannerView.OnAdLoaded += HandleBannerLoaded;
 		
 		bannerView.LoadAd(request);
 	}
@@ -79,7 +79,7 @@ public class AdsController : MonoBehaviour
 	/// <summary>
 	/// Runs when the banner finishes loading and decides whether it starts visible or hidden.
 	/// </summary>
-	void HandleEventHandler(object sender, System.EventArgs e)
+	void HandleBannerLoaded(object sender, System.EventArgs e)
 	{
 		if(showBannerFirst)
 		{
@@ -98,14 +98,14 @@ public class AdsController : MonoBehaviour
 		
 		interstitial = new InterstitialAd(adUnitId);
 		
-		interstitial.OnAdClosed += HandleEventHandler1;
+		interstitial.OnAdClosed += HandleInterstitialClosed;
 		
 		request = new AdRequest.Builder().Build();
 		
 		interstitial.LoadAd(request);
 	}
 
-	void HandleEventHandler1(object sender, System.EventArgs e)
+	void HandleInterstitialClosed(object sender, System.EventArgs e)
 	{
 		interstitial.Destroy();
 		RequestInterstitial();
