@@ -213,7 +213,7 @@ public class UIController : MonoBehaviour
 						// before a new one is made.
 						if(selectedDice)
 							Destroy (selectedDice);
-						selectedDice = (GameObject)Instantiate (hit.collider.gameObject, new Vector3 (0f, 6f, 6f), Quaternion.identity);
+						selectedDice = Instantiate (hit.collider.gameObject, new Vector3 (0f, 6f, 6f), Quaternion.identity);
                         // The clone is given a Rigidbody and its idle animation is disabled so
                         // that it drops under physics in place of the menu animation.
                         selectedDice.AddComponent<Rigidbody> ();
@@ -227,9 +227,9 @@ public class UIController : MonoBehaviour
                         selectedCharacter.GetComponent<BoxCollider>().enabled = false;
                         selectedCharacter.GetComponentInChildren<Image>().enabled = false ;
 						currentCharacter = selectedCharacter;
-						// In mode 0 only the first pick asks for a name. Every later pick is named
+						// In PlayMode.One only the first pick asks for a name. Every later pick is named
 						// "Comp" straight away.
-						if((int)GameManager.playMode == 0 && currentPlayerSelectionCount > 0 ){
+						if(GameManager.playMode == PlayMode.One && currentPlayerSelectionCount > 0 ){
 							setPlayerNames("Comp");
 						}
 						else{
@@ -268,7 +268,7 @@ public class UIController : MonoBehaviour
                     inputFields[i].transform.parent.gameObject.SetActive(false);
                 }
                 //Open according to playmode and number of player
-                if ((int)GameManager.playMode == 0)
+                if (GameManager.playMode == PlayMode.One)
                 {
                     inputFields[0].transform.parent.gameObject.SetActive(true);
                 }
@@ -551,10 +551,10 @@ public class UIController : MonoBehaviour
             case UIElements.trapUnlockPanel:
                 trapUnlockPanel.SetActive(true);
                 trapUnlockPanel.transform.parent.gameObject.SetActive(true);
-                // The gem option is hidden for every mode except mode 0, and only when a "Gem
+                // The gem option is hidden for every mode except PlayMode.One, and only when a "Gem
                 // Button" is active in the scene at that moment, since GameObject.Find only sees
                 // active objects.
-                if (GameObject.Find("Gem Button") && (int)GameManager.playMode != 0)
+                if (GameObject.Find("Gem Button") && GameManager.playMode != PlayMode.One)
                 {
                     GameObject.Find("Gem Button").SetActive(false);
                 }
@@ -576,7 +576,7 @@ public class UIController : MonoBehaviour
             case UIElements.antiVenomPanel:
                 antiVenomPanel.SetActive(true);
                 antiVenomPanel.transform.parent.gameObject.SetActive(true);
-                if (GameObject.Find("Gem Button") && (int)GameManager.playMode != 0)
+                if (GameObject.Find("Gem Button") && GameManager.playMode != PlayMode.One)
                 {
                     GameObject.Find("Gem Button").SetActive(false);
                 }
@@ -753,9 +753,9 @@ public class UIController : MonoBehaviour
             }
 
             //Only for single player
-            if ((int)GameManager.playMode == 0)
+            if (GameManager.playMode == PlayMode.One)
             {
-                // In mode 0, slot 1 is always labelled and named "Comp ". This runs on every loop
+                // In PlayMode.One, slot 1 is always labelled and named "Comp ". This runs on every loop
                 // pass, which gives the same result each time.
                 characterArray[1].GetComponentInChildren<Text>().text = "Comp ";
                 GameManager.names[1] = "Comp ";
