@@ -342,13 +342,12 @@ public class Jump : MonoBehaviour
 
     public float H(float speed)
     {
-        // The constant converts degrees to radians, π/180.
-        return Mathf.Cos(0.017453292f * angle) * speed;
+        return Mathf.Cos(Mathf.Deg2Rad * angle) * speed;
     }
 
     public float V(float speed)
     {
-        return Mathf.Sin(0.017453292f * angle) * speed;
+        return Mathf.Sin(Mathf.Deg2Rad * angle) * speed;
     }
 
     #endregion
