@@ -52,9 +52,9 @@ public class CharacterAnimations : MonoBehaviour {
 
 		// Compares lengths of the Euler vectors, not the angle between them; over 15 halves speed,
 		// e.g. 2 becomes 1.
-		float playerDirection = Mathf.Abs (transform.eulerAngles.magnitude -_playerDirection.magnitude);
+		float directionDifference = Mathf.Abs (transform.eulerAngles.magnitude -_playerDirection.magnitude);
 
-		if (playerDirection > 15) {
+		if (directionDifference > 15) {
 
 			speed = _speed /2;
 		}
@@ -69,7 +69,7 @@ public class CharacterAnimations : MonoBehaviour {
 		animator.SetInteger ("Emotion", (int)emotion);
 		if (resetTimeInSec > 0f) {
 			yield return new WaitForSeconds (resetTimeInSec);
-			animator.SetInteger ("Emotion", (int)0);
+			animator.SetInteger ("Emotion", (int)EmotionAnims.none);
 		}
 	}
 
