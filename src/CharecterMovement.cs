@@ -287,12 +287,12 @@ public class CharecterMovement : MonoBehaviour
 				}
 			}
 		}
-		/// <summary>
-		/// ADDS LOTTERY BONUS AND TRAP SETUP
-		/// </summary>
-		/// <returns>The activity.</returns>
-		/// <param name="lottery">Lottery.</param>
 	}
+	/// <summary>
+	/// ADDS LOTTERY BONUS AND TRAP SETUP
+	/// </summary>
+	/// <returns>The activity.</returns>
+	/// <param name="lottery">Lottery.</param>
 	IEnumerator LotteryActivity(Lottery lottery)
 	{
 		// The result is applied only after the game stops being halted.
